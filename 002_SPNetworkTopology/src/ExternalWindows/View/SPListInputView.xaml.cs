@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace SPNetworkTopology.ExternalWindows.View
+{
+    /// <summary>
+    /// Interaction logic for SPListInputView.xaml
+    /// </summary>
+    public partial class SPListInputView : UserControl
+    {
+        public SPListInputView()
+        {
+            InitializeComponent();
+        }
+    }
+}

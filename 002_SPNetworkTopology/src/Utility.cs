@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Win32;
+using System.IO;
+namespace SPNetworkTopology
+{
+    /// <summary>
+    /// Resolves file paths for the add-in from the location recorded when it was registered with
+    /// Visio for the current user.
+    /// </summary>
+    class Utility
+    {
+        private string AddInName = "SharePointNetworkTopology";
+        
+        public string ConfigFilePath
+        {
+            get
+            {
+                // Points at the add-in assembly inside the install folder.
+                return AppPath()  + "\\SPNetworkTopology.dll"; ;
+            }
+        }
+
+        public string StencilName
+        {
+            get
+            {
+                string path = AppPath() + "\\Visio Templates\\SharePoint Topology.vss";
+                return path;
+            }
+        }
+
+        private string AppPath()
+        {
+            // Only the current user's hive is read, so a machine-wide registration is not found
+            // here.
+            RegistryKey key = Registry.CurrentUser;
+            RegistryKey rk = key.OpenSubKey(string.Format(@"Software\Microsoft\Visio\Addins\{0}", AddInName));
+            // If the key is missing the path stays empty and the folder lookup below works on an
+            // empty string.
+            string path = string.Empty;
+            if (rk != null)
+            {
+                path = (rk.GetValue("Manifest")).ToString();
+            }
+
+            // The manifest value may carry a suffix after '|'; only the part before it is taken as
+            // the file path, and its folder is used.
+            string _curComPath = path.Contains("|")
+                            ? Path.GetDirectoryName(path.Remove(path.IndexOf('|')))
+                     : Path.GetDirectoryName(path);
+
+            // A trailing separator is ensured here, so callers that add another "\\" end up with a
+            // doubled separator, which Windows accepts.
+            if (!_curComPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                _curComPath += Path.DirectorySeparatorChar;
+           
+            // Strips a "file:\" prefix that a URI-style manifest path leaves behind after the
+            // folder is extracted.
+            _curComPath = _curComPath.Contains("file:\\")  ? _curComPath.Replace("file:\\", "") : _curComPath;
+
+            return _curComPath;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Windows;
+using System.Windows.Interop;
+using Microsoft.Office.Interop.Visio;
+
+namespace SPNetworkTopology
+{
+    class VisioOperation
+    {
+        public void LaunchDialog(Window dialog)
+        {
+            WindowInteropHelper helper = new WindowInteropHelper(dialog);
+            // Using the application window as owner keeps the modal dialog in front of the
+            // application window.
+            helper.Owner = new IntPtr(Globals.ThisAddIn.Application.WindowHandle32);
+            dialog.ShowDialog();
+
+            // The result is read but not used; callers learn nothing from this method.
+            bool? result = dialog.DialogResult;
+            if (result.HasValue)
+            {
+                bool dialogResult = dialog.DialogResult.Value;
+            }
+        }
+
+        public void GenerateDiagram()
+        {
+            GenerateDiagram generateDiagram = new GenerateDiagram();
+            generateDiagram.CreateDiagram();
+        }
+    }
+}
