@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Interop;
 using Microsoft.Office.Interop.Visio;
+using Window = System.Windows.Window;
 
 namespace SPNetworkTopology
 {

@@ -1,7 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Windows.Input;
 using Microsoft.Office.Tools;
 using Microsoft.Office.Interop.Visio;
 using Microsoft.SharePoint.Client;
+using SPNetworkTopology.SharePointOperation;
 
 namespace SPNetworkTopology.ExternalWindows.ViewModel
 {
@@ -116,5 +120,180 @@ namespace SPNetworkTopology.ExternalWindows.ViewModel
         }
 
 
+    }
+
+    /// <summary>
+    /// The page on which the SharePoint site and list are entered.
+    /// </summary>
+    public class SPListInputViewModel : DataLinkingViewModelBase
+    {
+        public SPListInputViewModel(DataLinking dataLinking) : base(dataLinking)
+        {
+        }
+
+        public override string DisplayName
+        {
+            get
+            {
+                return SPNetworkTopologyResource.SPListInputHeader;
+            }
+        }
+
+        /// <summary>
+        /// Valid when both the site and the list are filled in.
+        /// </summary>
+        internal override bool IsValid()
+        {
+            return !string.IsNullOrEmpty(this.DataLinking.SiteName) && !string.IsNullOrEmpty(this.DataLinking.ListName);
+        }
+    }
+
+    /// <summary>
+    /// The last page, which shows the site, the list and the selected columns.
+    /// </summary>
+    public class SPListSummaryViewModel : DataLinkingViewModelBase
+    {
+        public SPListSummaryViewModel(DataLinking dataLinking) : base(dataLinking)
+        {
+        }
+
+        public override string DisplayName
+        {
+            get
+            {
+                return SPNetworkTopologyResource.SPListSummaryHeader;
+            }
+        }
+
+        internal override bool IsValid()
+        {
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// The data linking wizard: walks its pages on one DataLinking, and keeps it in
+    /// DataLinking.LinkedData when it finishes.
+    /// </summary>
+    public class DataLinkingViewModel : INotifyPropertyChanged
+    {
+        private readonly DataLinking dataLinking = new DataLinking();
+        private readonly List<DataLinkingViewModelBase> pages;
+        private DataLinkingViewModelBase currentPage;
+        private RelayCommand backCommand;
+        private RelayCommand nextCommand;
+        private RelayCommand cancelCommand;
+
+        public DataLinkingViewModel()
+        {
+            pages = new List<DataLinkingViewModelBase>
+            {
+                new WelcomePageViewModel(),
+                new SPListInputViewModel(dataLinking),
+                new SPColumnSelectionViewModel(dataLinking),
+                new SPListSummaryViewModel(dataLinking)
+            };
+            this.CurrentPage = pages[0];
+        }
+
+        public event EventHandler RequestClose;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public DataLinkingViewModelBase CurrentPage
+        {
+            get
+            {
+                return this.currentPage;
+            }
+            private set
+            {
+                if (this.currentPage != null)
+                    this.currentPage.IsCurrentPage = false;
+                this.currentPage = value;
+                this.currentPage.IsCurrentPage = true;
+                if (PropertyChanged != null)
+                    PropertyChanged(this, new PropertyChangedEventArgs("CurrentPage"));
+            }
+        }
+
+        public ICommand BackCommand
+        {
+            get
+            {
+                if (this.backCommand == null)
+                {
+                    backCommand = new RelayCommand(() => this.CurrentPage = pages[pages.IndexOf(this.CurrentPage) - 1],
+                                                   () => pages.IndexOf(this.CurrentPage) > 0);
+                }
+
+                return this.backCommand;
+            }
+        }
+
+        public ICommand NextCommand
+        {
+            get
+            {
+                if (this.nextCommand == null)
+                {
+                    nextCommand = new RelayCommand(() => this.MoveNext(), () => this.CurrentPage.IsValid());
+                }
+
+                return this.nextCommand;
+            }
+        }
+
+        public ICommand CancelCommand
+        {
+            get
+            {
+                if (this.cancelCommand == null)
+                {
+                    cancelCommand = new RelayCommand(() => this.OnRequestClose());
+                }
+
+                return this.cancelCommand;
+            }
+        }
+
+        /// <summary>
+        /// Moves to the next page; on the last page it finishes the wizard.
+        /// </summary>
+        private void MoveNext()
+        {
+            int index = pages.IndexOf(this.CurrentPage);
+            if (index == pages.Count - 1)
+            {
+                DataLinking.LinkedData = dataLinking;
+                this.OnRequestClose();
+                return;
+            }
+
+            if (this.CurrentPage is SPListInputViewModel)
+            {
+                // The list's columns are read anew each time the input page is left, and the column
+                // page is made again from them.
+                try
+                {
+                    dataLinking.ExpectedSPColumns = new SPListOperation().GetColumns(dataLinking.SiteName, dataLinking.ListName);
+                }
+                catch (Exception ex)
+                {
+                    System.Windows.Forms.MessageBox.Show(string.Format(SPNetworkTopologyResource.SharePointErrorMessage, ex.Message));
+                    return;
+                }
+
+                pages[index + 1] = new SPColumnSelectionViewModel(dataLinking);
+            }
+
+            this.CurrentPage = pages[index + 1];
+        }
+
+        private void OnRequestClose()
+        {
+            if (RequestClose != null)
+                RequestClose(this, EventArgs.Empty);
+        }
     }
 }
