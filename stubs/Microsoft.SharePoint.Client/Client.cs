@@ -119,24 +119,30 @@ namespace Microsoft.SharePoint.Client
         public string InternalName { get; private set; }
     }
 
-    public class FieldCollection : ClientObject, IEnumerable<Field>
+    public abstract class ClientObjectCollection<T> : ClientObject, IEnumerable<T>
     {
-        private readonly List list;
-        private List<Field> fields;
-
-        internal FieldCollection(List list)
+        internal ClientObjectCollection(List list)
         {
-            this.list = list;
+            List = list;
         }
+
+        internal List List { get; private set; }
+
+        internal List<T> Items { get; set; }
+
+        public IEnumerator<T> GetEnumerator() { return Items.GetEnumerator(); }
+
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    public class FieldCollection : ClientObjectCollection<Field>
+    {
+        internal FieldCollection(List list) : base(list) { }
 
         internal override void Retrieve()
         {
-            fields = list.ReadRows()[0].Select(title => new Field(title)).ToList();
+            Items = List.ReadRows()[0].Select(title => new Field(title)).ToList();
         }
-
-        public IEnumerator<Field> GetEnumerator() { return fields.GetEnumerator(); }
-
-        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
     public class CamlQuery
@@ -166,31 +172,21 @@ namespace Microsoft.SharePoint.Client
         }
     }
 
-    public class ListItemCollection : ClientObject, IEnumerable<ListItem>
+    public class ListItemCollection : ClientObjectCollection<ListItem>
     {
-        private readonly List list;
-        private List<ListItem> items;
-
-        internal ListItemCollection(List list)
-        {
-            this.list = list;
-        }
+        internal ListItemCollection(List list) : base(list) { }
 
         internal override void Retrieve()
         {
-            List<string[]> rows = list.ReadRows();
-            items = new List<ListItem>();
+            List<string[]> rows = List.ReadRows();
+            Items = new List<ListItem>();
             for (int index = 1; index < rows.Count; index++)
             {
                 Dictionary<string, object> values = new Dictionary<string, object>();
                 for (int column = 0; column < rows[0].Length; column++)
                     values[new Field(rows[0][column]).InternalName] = column < rows[index].Length ? rows[index][column] : null;
-                items.Add(new ListItem(index, values));
+                Items.Add(new ListItem(index, values));
             }
         }
-
-        public IEnumerator<ListItem> GetEnumerator() { return items.GetEnumerator(); }
-
-        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 }
