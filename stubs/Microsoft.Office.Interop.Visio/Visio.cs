@@ -91,8 +91,6 @@ namespace Microsoft.Office.Interop.Visio
             this.application = application;
         }
 
-        public int Count { get { return items.Count; } }
-
         /// <summary>Makes a new drawing from a template, or a blank one when the name is empty.</summary>
         public Document Add(string FileName)
         {
