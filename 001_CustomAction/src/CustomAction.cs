@@ -68,12 +68,10 @@ namespace CustomAction
                 }
 
 
-                // Any registry failure is swallowed here, so Install still succeeds and records
-                // "allUsers" even if no manifest was written.
+                // A registry failure is passed on, so Install fails and records no "allUsers".
                 try
                 {
-                    // Only HKEY_CURRENT_USER is written, whatever the all-users choice. The key
-                    // opened here is not closed.
+                    // Only HKEY_CURRENT_USER is written, whatever the all-users choice.
                     manifestRegistryKey =
                         Registry.CurrentUser.OpenSubKey(
                             string.Format( @"Software\Microsoft\Visio\Addins\{0}",
@@ -88,10 +86,12 @@ namespace CustomAction
                     manifestRegistryKey.SetValue("Manifest",
                                   targetDir + string.Format("{0}.vsto|vstolocal", VSTOName),
                                   RegistryValueKind.String);
+                    manifestRegistryKey.Close();
                 }
 }
 catch
 {
+    throw;
 }
 
                 // This entry is written only after the registry step. Rollback and Uninstall treat
@@ -136,6 +136,7 @@ catch
                     // Passing false means a missing "Manifest" value is not an error, so repeated
                     // rollback or uninstall still succeeds.
                     manifestRegistryKey.DeleteValue("Manifest", false);
+                    manifestRegistryKey.Close();
                 }
             }
             catch (Exception ex)
@@ -171,6 +172,7 @@ catch
                 if (manifestRegistryKey != null)
                 {
                     manifestRegistryKey.DeleteValue("Manifest", false);
+                    manifestRegistryKey.Close();
                 }
             
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Microsoft.Office.Interop.Visio;
 using Microsoft.Office.Tools.Ribbon;
 
@@ -26,12 +27,12 @@ namespace SPNetworkTopology
             
             foreach (Document document in VisioObjects.visApplication.Documents)
             {
-                foreach (Page page in document.Pages)
+                foreach (Page page in document.Pages.Cast<Page>().ToList())
                 {
                     if (page.Shapes.Count.Equals(0))
                     {
-                        // Empty pages are removed. Deleting while the Pages collection is being
-                        // iterated can shift the items that follow.
+                        // Empty pages are removed. The pages are copied before the loop, so a
+                        // deletion does not shift the pages still to come.
                         page.Delete(0);
                     }
                     else

@@ -34,15 +34,16 @@ namespace SPNetworkTopology
         private string AppPath()
         {
             // Only the current user's hive is read, so a machine-wide registration is not found
-            // here.
+            // here; the add-in's own folder is used then.
             RegistryKey key = Registry.CurrentUser;
             RegistryKey rk = key.OpenSubKey(string.Format(@"Software\Microsoft\Visio\Addins\{0}", AddInName));
-            // If the key is missing the path stays empty and the folder lookup below works on an
-            // empty string.
-            string path = string.Empty;
+            // If the key or its Manifest value is missing the path stays that of the add-in's
+            // own assembly.
+            string path = new Uri(typeof(Utility).Assembly.CodeBase).LocalPath;
             if (rk != null)
             {
-                path = (rk.GetValue("Manifest")).ToString();
+                path = (rk.GetValue("Manifest", path)).ToString();
+                rk.Close();
             }
 
             // The manifest value may carry a suffix after '|'; only the part before it is taken as

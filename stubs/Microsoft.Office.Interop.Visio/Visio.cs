@@ -186,10 +186,11 @@ namespace Microsoft.Office.Interop.Visio
 
         internal void Remove(Page page) { items.Remove(page); }
 
-        /// <summary>Enumerates a copy, so a page can be deleted while the pages are enumerated.</summary>
+        /// <summary>Enumerates by index, as Visio does: deleting a page shifts the pages that follow.</summary>
         public IEnumerator GetEnumerator()
         {
-            return items.ToArray().GetEnumerator();
+            for (int i = 0; i < items.Count; i++)
+                yield return items[i];
         }
     }
 

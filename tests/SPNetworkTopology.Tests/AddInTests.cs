@@ -92,6 +92,9 @@ namespace SPNetworkTopology.Tests
 
             Application application = Host.Application;
             Document blank = application.Documents.Add("");
+            string twoPages = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".vdx");
+            File.WriteAllText(twoPages, "<VisioDocument xmlns='http://schemas.microsoft.com/visio/2003/core'><Pages><Page/><Page/></Pages></VisioDocument>");
+            Document emptyPages = application.Documents.OpenEx(twoPages, 0);
             Document drawing = application.Documents.Add(Host.Template);
             new VisioOperation().GenerateDiagram();
 
@@ -111,9 +114,11 @@ namespace SPNetworkTopology.Tests
             Assert.Equal(6, shapes.Count);
             Assert.Equal(0, application.ActiveWindow.ShowGrid);
             Assert.Equal(0, blank.Pages.Count);
+            Assert.Equal(0, emptyPages.Pages.Count);
 
             drawing.Close();
             blank.Close();
+            emptyPages.Close();
         }
     }
 }

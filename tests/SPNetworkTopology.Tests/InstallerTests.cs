@@ -48,7 +48,10 @@ namespace SPNetworkTopology.Tests
                 else
                     CustomAction(null).Uninstall(state);
                 Assert.Null(Manifest());
+                Assert.True(File.Exists(new Utility().StencilName));
             }
+            Registry.CurrentUser.DeleteSubKeyTree(AddInKey);
+            Assert.True(File.Exists(new Utility().StencilName));
         }
 
         [Fact]
