@@ -69,13 +69,11 @@ namespace CustomAction
 
 
                 // A registry failure is passed on, so Install fails and records no "allUsers".
-                try
-                {
-                    // Only HKEY_CURRENT_USER is written, whatever the all-users choice.
-                    manifestRegistryKey =
-                        Registry.CurrentUser.OpenSubKey(
-                            string.Format( @"Software\Microsoft\Visio\Addins\{0}",
-                                            AddInName), true);
+                // Only HKEY_CURRENT_USER is written, whatever the all-users choice.
+                manifestRegistryKey =
+                    Registry.CurrentUser.OpenSubKey(
+                        string.Format( @"Software\Microsoft\Visio\Addins\{0}",
+                                        AddInName), true);
                 // OpenSubKey does not create the key. If the add-in key is absent under the
                 // current user, the manifest is silently not written.
                 if (manifestRegistryKey != null)
@@ -88,11 +86,6 @@ namespace CustomAction
                                   RegistryValueKind.String);
                     manifestRegistryKey.Close();
                 }
-}
-catch
-{
-    throw;
-}
 
                 // This entry is written only after the registry step. Rollback and Uninstall treat
                 // its absence as "nothing to undo", so moving it would change when they act.
