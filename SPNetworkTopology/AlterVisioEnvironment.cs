@@ -13,17 +13,14 @@ namespace SPNetworkTopology
     {
         public AlterVisioEnvironment()
         {
-            Window currentWindow;
-
-         
-            currentWindow = VisioObjects.visApplication.ActiveWindow;
+            Window currentWindow = VisioObjects.visApplication.ActiveWindow;
             currentWindow.ShowGrid = 0;
             currentWindow.ShowGuides = 0;
             currentWindow.ShowConnectPoints = 0;
             currentWindow.ShowPageBreaks = 0;
             currentWindow.ShowRulers = 0;
             // The anchor bar ribbon window stays visible while the other drawing aids are hidden.
-            currentWindow.Windows.get_ItemFromID((short)Convert.ToInt16(VisWinTypes.visAnchorBarRibbon)).Visible = true;
+            currentWindow.Windows.get_ItemFromID(Convert.ToInt16(VisWinTypes.visAnchorBarRibbon)).Visible = true;
             
             foreach (Document document in VisioObjects.visApplication.Documents)
             {
@@ -41,7 +38,6 @@ namespace SPNetworkTopology
                         // ResizeToFitContents run, which then adjust it to the shapes.
                         page.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionObject, (short)VisRowIndices.visRowPage, (short)VisCellIndices.visPageWidth).ResultIU = 1.0D;
                         page.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionObject, (short)VisRowIndices.visRowPage, (short)VisCellIndices.visPageHeight).ResultIU = 17.000D;
-                        page.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionObject, (short)VisRowIndices.visRowPage, (short)VisCellIndices.visPageScale).ResultIU = 2.0D;
                         page.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionObject, (short)VisRowIndices.visRowPage, (short)VisCellIndices.visPageScale).ResultIU = 2.0D;
                         page.Layout();
                         page.CenterDrawing();
