@@ -18,7 +18,7 @@ namespace SPNetworkTopology
             get
             {
                 // Points at the add-in assembly inside the install folder.
-                return AppPath()  + "\\SPNetworkTopology.dll"; ;
+                return AppPath() + "\\SPNetworkTopology.dll";
             }
         }
 
@@ -26,8 +26,7 @@ namespace SPNetworkTopology
         {
             get
             {
-                string path = AppPath() + "\\Visio Templates\\SharePoint Topology.vss";
-                return path;
+                return AppPath() + "\\Visio Templates\\SharePoint Topology.vss";
             }
         }
 
@@ -35,14 +34,13 @@ namespace SPNetworkTopology
         {
             // Only the current user's hive is read, so a machine-wide registration is not found
             // here; the add-in's own folder is used then.
-            RegistryKey key = Registry.CurrentUser;
-            RegistryKey rk = key.OpenSubKey(string.Format(@"Software\Microsoft\Visio\Addins\{0}", AddInName));
+            RegistryKey rk = Registry.CurrentUser.OpenSubKey(string.Format(@"Software\Microsoft\Visio\Addins\{0}", AddInName));
             // If the key or its Manifest value is missing the path stays that of the add-in's
             // own assembly.
             string path = new Uri(typeof(Utility).Assembly.CodeBase).LocalPath;
             if (rk != null)
             {
-                path = (rk.GetValue("Manifest", path)).ToString();
+                path = rk.GetValue("Manifest", path).ToString();
                 rk.Close();
             }
 
