@@ -15,13 +15,6 @@ namespace SPNetworkTopology
             // application window.
             helper.Owner = new IntPtr(Globals.ThisAddIn.Application.WindowHandle32);
             dialog.ShowDialog();
-
-            // The result is read but not used; callers learn nothing from this method.
-            bool? result = dialog.DialogResult;
-            if (result.HasValue)
-            {
-                bool dialogResult = dialog.DialogResult.Value;
-            }
         }
 
         public void GenerateDiagram()
