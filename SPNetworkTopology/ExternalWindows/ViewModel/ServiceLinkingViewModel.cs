@@ -61,7 +61,7 @@ namespace SPNetworkTopology.ExternalWindows.ViewModel
             // would still change the shared selection.
             ServiceLinking.SelectedService = selectedService;
             // OK and Cancel both raise the same close request; only OK stores the selection first.
-            this.OnCancelRequestClose();
+            this.OnRequestClose();
         }
 
         #endregion
@@ -82,7 +82,7 @@ namespace SPNetworkTopology.ExternalWindows.ViewModel
 
         private void CancelOrder()
         {
-           this.OnCancelRequestClose();
+           this.OnRequestClose();
         }
 
         #endregion
@@ -95,7 +95,7 @@ namespace SPNetworkTopology.ExternalWindows.ViewModel
 
         public event EventHandler RequestClose;
 
-        private void OnCancelRequestClose()
+        private void OnRequestClose()
         {
             if (RequestClose != null)
                 RequestClose(this, EventArgs.Empty);
@@ -143,7 +143,7 @@ namespace SPNetworkTopology.ExternalWindows.ViewModel
             SelectionChangedAction(opt, opt.IsSelected);
 
             // With nothing selected, isValid becomes false and the OK command is disabled.
-            isValid = selectedService.Count.Equals(0) ? false : true;
+            isValid = !selectedService.Count.Equals(0);
         }
 
         /// <summary>
